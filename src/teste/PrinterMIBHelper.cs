@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Collections;
-using TelleDor.Util;
-using TelleDor.BLL;
-using TelleDor.Entities;
 using log4net;
-using DortaVan.Desktop;
 
 namespace teste
 {

@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace teste
+{
+    [XmlType(Namespace = "http://ws.dorvera.com/")]
+    public class ComponentVO
+    {
+        public long ComponentId { get; set; }
+        public string Name { get; set; }
+    }
+}

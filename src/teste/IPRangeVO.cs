@@ -1,0 +1,8 @@
+namespace teste
+{
+    public class IPRangeVO
+    {
+        public string StartIP;
+        public string EndIP;
+    }
+}

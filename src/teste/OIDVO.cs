@@ -1,0 +1,12 @@
+namespace teste
+{
+    /// <summary>
+    /// An OID of the mapping and the counter it reads.
+    /// </summary>
+    public class OIDVO
+    {
+        public string OID;
+        public OIDType Type;
+        public CounterType CounterType;
+    }
+}

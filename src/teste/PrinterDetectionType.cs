@@ -1,0 +1,8 @@
+namespace teste
+{
+    public enum PrinterDetectionType
+    {
+        ManuallyRegistered = 0,
+        AutomaticallyDetected = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace teste
+{
+    public enum PrinterLanguage
+    {
+        Unknown = 0,
+        PJL = 1
+    }
+}

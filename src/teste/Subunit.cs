@@ -1,0 +1,31 @@
+namespace teste
+{
+    /// <summary>
+    /// Values of the Printer MIB (prtAlertGroup).
+    /// </summary>
+    public enum Subunit
+    {
+        Other = 1,
+        Unknown = 2,
+        HostResourcesMIBStorageTable = 3,
+        HostResourcesMIBDeviceTable = 4,
+        GeneralPrinter = 5,
+        Cover = 6,
+        Localization = 7,
+        Input = 8,
+        Output = 9,
+        Marker = 10,
+        MarkerSupplies = 11,
+        MarkerColorant = 12,
+        MediaPath = 13,
+        Channel = 14,
+        Interpreter = 15,
+        ConsoleDisplayBuffer = 16,
+        ConsoleLights = 17,
+        Alert = 18,
+        FinDevice = 30,
+        FinSupply = 31,
+        FinSupplyMediaInput = 32,
+        FinAttribute = 33
+    }
+}
