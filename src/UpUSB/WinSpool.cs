@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace UpUSB
@@ -23,6 +24,45 @@ namespace UpUSB
 
         [DllImport("winspool.drv", EntryPoint = "ReadPrinter", SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
         private static extern bool ReadPrinter(IntPtr hPrinter, [MarshalAs(UnmanagedType.LPStr)]System.Text.StringBuilder pBuf, Int32 cbBuf, out Int32 pNoBytesRead);
+
+        [DllImport("winspool.Drv", EntryPoint = "EnumPrintersA", SetLastError = true, CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+        private static extern bool EnumPrinters(Int32 flags, [MarshalAs(UnmanagedType.LPStr)] string name, Int32 level, IntPtr pPrinterEnum, Int32 cbBuf, out Int32 pcbNeeded, out Int32 pcReturned);
+
+        /// <summary>
+        /// Lists the printers installed on this computer (PRINTER_ENUM_LOCAL) as name to port,
+        /// e.g. "HP LaserJet P2055dn" to "USB001".
+        /// </summary>
+        public static Dictionary<string, string> GetPrinters()
+        {
+            const Int32 PRINTER_ENUM_LOCAL = 2;
+            var printers = new Dictionary<string, string>();
+
+            // The first call, with no buffer, only reports the size the list needs.
+            EnumPrinters(PRINTER_ENUM_LOCAL, null, 5, IntPtr.Zero, 0, out var needed, out _);
+            if (needed <= 0)
+            {
+                return printers;
+            }
+
+            var buffer = Marshal.AllocHGlobal(needed);
+            try
+            {
+                if (EnumPrinters(PRINTER_ENUM_LOCAL, null, 5, buffer, needed, out needed, out var returned))
+                {
+                    for (var i = 0; i < returned; i++)
+                    {
+                        var info = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer + i * Marshal.SizeOf(typeof(PRINTER_INFO_5)), typeof(PRINTER_INFO_5));
+                        printers[info.pPrinterName] = info.pPortName;
+                    }
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+
+            return printers;
+        }
 
         /// <summary>
         /// Sends a PJL string as a RAW job and reads the printer's reply through a handle to that
@@ -102,6 +142,26 @@ namespace UpUSB
 
             [MarshalAs(UnmanagedType.LPStr)]
             public string pDataType;
+        }
+
+        /// <summary>
+        /// Sequential ANSI layout matching PRINTER_INFO_5, the smallest level that carries the
+        /// port. Its strings point into the buffer EnumPrinters filled.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+        private struct PRINTER_INFO_5
+        {
+            [MarshalAs(UnmanagedType.LPStr)]
+            public string pPrinterName;
+
+            [MarshalAs(UnmanagedType.LPStr)]
+            public string pPortName;
+
+            public Int32 Attributes;
+
+            public Int32 DeviceNotSelectedTimeout;
+
+            public Int32 TransmissionRetryTimeout;
         }
     }
 }
