@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using log4net;
 using UpUSB;
 
@@ -15,6 +16,7 @@ namespace teste
 
         private const string InfoId = "@PJL INFO ID";
         private const string InfoPageCount = "@PJL INFO PAGECOUNT";
+        private const string InfoStatus = "@PJL INFO STATUS";
 
         /// <summary>
         /// INQUIRE reports the value in effect. The serial number is read-only, so it has no
@@ -86,6 +88,36 @@ namespace teste
             }
 
             return foundPrinters;
+        }
+
+        /// <summary>
+        /// Reads the printer's PJL status into its USB alerts. A status outside the ready group
+        /// (10xxx) is an alert while it lasts. False when the printer does not answer.
+        /// </summary>
+        public static bool RefreshUSBAlerts(LocalPrinterVO printer)
+        {
+            string response;
+            bool answered;
+            lock (printer.LockPJLCommands)
+                answered = WinSpool.SendPjl(printer.UsbDescription, "\u001B%-12345X@PJL\r\n" + InfoStatus + "\r\n\u001B%-12345X", out response);
+
+            if (!answered)
+                return false;
+
+            var code = int.Parse(Regex.Match(response, @"CODE=(\d+)").Groups[1].Value);
+            var display = Regex.Match(response, "DISPLAY=\"([^\"]*)\"").Groups[1].Value;
+
+            lock (printer.LockAlerts)
+            {
+                printer.USBAlerts.ForEach(alert => alert.Occurring = alert.Code == code);
+                if (code / 1000 != 10 && !printer.USBAlerts.Exists(alert => alert.Code == code))
+                {
+                    _log.InfoFormat("Adicionando um novo alerta para a impressora USB {0}: {1} {2}", printer.FullName, code, display);
+                    printer.USBAlerts.Add(new USBAlertVO { Code = code, Description = display });
+                }
+            }
+
+            return true;
         }
 
         /// <summary>

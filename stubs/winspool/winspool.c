@@ -5,11 +5,12 @@
  *
  * The printers come from the file named by the WINSPOOL_PRINTERS environment variable, read
  * again on every EnumPrintersA and OpenPrinterA. One printer per line, fields split by '|':
- *   name|port|model|serial|page count|silent
- * Lines starting with '#' are skipped. A printer whose silent field is 1 takes jobs but answers
+ *   name|port|model|serial|page count|silent|status code|status display
+ * Lines starting with '#' are skipped; the status fields may be left out (10001, READY). A printer whose silent field is 1 takes jobs but answers
  * nothing (ReadPrinter fails). The others answer the PJL written to a job, read back through
  * the handle "name,Job N": INFO ID gives the model, INFO PAGECOUNT the count and
- * INQUIRE SERIALNUMBER the serial, each as "<command>\r\n<value>\r\n\f" as PJL devices do.
+ * INQUIRE SERIALNUMBER the serial, each as "<command>\r\n<value>\r\n\f" as PJL devices do,
+ * and INFO STATUS the status as CODE= and DISPLAY= lines.
  *
  * Build: gcc -shared -fPIC -o libwinspool.so winspool.c
  */
@@ -21,7 +22,7 @@
 #define MAX_PRINTERS 32
 #define MAX_JOBS 64
 
-typedef struct { char name[128], port[64], model[128], serial[64], pages[24]; int silent; } printer_t;
+typedef struct { char name[128], port[64], model[128], serial[64], pages[24], code[8], display[64]; int silent; } printer_t;
 typedef struct { printer_t p; int job; char data[4096]; int len; void *owner; } handle_t;
 typedef struct { char *name, *port; unsigned attributes, notSelected, retry; } printer_info_5;
 
@@ -39,12 +40,12 @@ static int load(printer_t *list)
     while (n < MAX_PRINTERS && fgets(line, sizeof line, f))
     {
         printer_t *p = &list[n];
-        char *rest = line, *field[6] = { 0 };
+        char *rest = line, *field[8] = { 0 };
         int k;
         line[strcspn(line, "\r\n")] = 0;
         if (line[0] == '#')
             continue;
-        for (k = 0; k < 6 && rest; k++)
+        for (k = 0; k < 8 && rest; k++)
             field[k] = strsep(&rest, "|");
         if (k < 5)
             continue;
@@ -54,6 +55,8 @@ static int load(printer_t *list)
         snprintf(p->serial, sizeof p->serial, "%s", field[3]);
         snprintf(p->pages, sizeof p->pages, "%s", field[4]);
         p->silent = field[5] && atoi(field[5]);
+        snprintf(p->code, sizeof p->code, "%s", field[6] ? field[6] : "10001");
+        snprintf(p->display, sizeof p->display, "%s", field[7] ? field[7] : "READY");
         n++;
     }
     fclose(f);
@@ -151,6 +154,8 @@ int ReadPrinter(handle_t *h, char *buf, int cbBuf, int *read)
         /* A printer that keeps no serial answers "?", as PJL does for a variable it lacks. */
         else if (strcasecmp(line, "@PJL INQUIRE SERIALNUMBER") == 0)
             snprintf(end, room, "%s\r\n%s\r\n\f", line, h->p.serial[0] ? h->p.serial : "?");
+        else if (strcasecmp(line, "@PJL INFO STATUS") == 0)
+            snprintf(end, room, "%s\r\nCODE=%s\r\nDISPLAY=\"%s\"\r\nONLINE=TRUE\r\n\f", line, h->p.code, h->p.display);
     }
     /* Terminated so the caller's string buffer ends where the answer does. */
     *read = snprintf(buf, cbBuf, "%s", answer);
