@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using log4net;
 
 namespace teste
 {
@@ -26,7 +29,7 @@ namespace teste
         /// </summary>
         public static long HexToDecimal(this string hex)
         {
-            return System.Convert.ToInt64(hex, 16);
+            return Convert.ToInt64(hex, 16);
         }
 
         /// <summary>
@@ -35,6 +38,26 @@ namespace teste
         public static string StringToHex(this string text)
         {
             return string.Join(" ", text.Select(c => DecimalToHex((int)c)));
+        }
+
+        /// <summary>
+        /// Writes the print log as JSON into the LinkService folder that the address names. Returns
+        /// false, and logs why, when the file cannot be written.
+        /// </summary>
+        public static bool WritePrintLogFile(ILog log, PLogFileVO pLogFile, string linkServiceAddress)
+        {
+            try
+            {
+                var fileName = Path.Combine(linkServiceAddress, string.Format("{0}_{1:yyyyMMddHHmmssfff}.plog", pLogFile.InstallationPointKey, pLogFile.Product.CreateDate));
+                File.WriteAllText(fileName, pLogFile.ToJson());
+                log.InfoFormat("Arquivo de log de impressão {0} criado com {1} impressoras", fileName, pLogFile.Printers.Count);
+                return true;
+            }
+            catch (Exception e)
+            {
+                log.ErrorFormat("Não foi possível criar o arquivo de log de impressão na pasta {0}. Detalhes: {1}", linkServiceAddress, e.GetDetailedMessage());
+                return false;
+            }
         }
     }
 }
