@@ -34,7 +34,7 @@ namespace GARNETEC
         {
             try
             {
-                UpdateAppSettings("BilhetadorId", idBilhetador.ToString());
+                UpdateAppSettings("idBilhetador", idBilhetador.ToString());
                 UpdateAppSettings("endereco", urlPortal);
             }
             catch
