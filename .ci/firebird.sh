@@ -5,10 +5,6 @@ set -e
 SCHEMA="$(cd "$(dirname "$0")/.." && pwd)/src/teste/Schema.sql"
 DB=/var/lib/firebird/3.0/data/garnetec.fdb
 
-if ! command -v isql-fb > /dev/null; then
-    apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q firebird3.0-server
-fi
-
 if ! (echo > /dev/tcp/127.0.0.1/3050) 2> /dev/null; then
     /etc/init.d/firebird3.0 start
     for i in $(seq 60); do

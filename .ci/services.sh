@@ -1,0 +1,24 @@
+#!/bin/bash
+# Starts what the tests and the NetClient run use: the Firebird store (recreated empty), the
+# stand-in network printers (snmpd on 127.0.0.2 to 127.0.0.4) and the installation's registry
+# values (HKLM\SOFTWARE\ZalvoLin, kept by Mono under /etc/mono/registry).
+set -e
+ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+WORK=${GARNETEC_WORK:-/var/tmp/garnetec}
+
+bash "$ROOT/.ci/firebird.sh"
+
+for printer in hp:2 lexmark:3 unknown:4; do
+    name=${printer%%:*}
+    pidfile=/tmp/snmpd-$name.pid
+    [ -f $pidfile ] && kill "$(cat $pidfile)" 2> /dev/null && sleep 0.5
+    snmpd -f -Lo -C -c "$ROOT/stubs/printers/$name.conf" -p $pidfile udp:127.0.0.${printer##*:}:161 > /tmp/snmpd-$name.log 2>&1 &
+done
+sleep 1.5
+
+mkdir -p "$WORK"
+csharp -e "var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\ZalvoLin\";
+Microsoft.Win32.Registry.SetValue(key, \"WorkFolderClient\", \"$WORK\");
+Microsoft.Win32.Registry.SetValue(key, \"InstallationPointClient\", \"PI-0001\");
+Microsoft.Win32.Registry.SetValue(key, \"NetClientServiceVersion\", \"1.0.0\");"
+echo "Serviços prontos: Firebird, impressoras em 127.0.0.2-4, pasta de trabalho $WORK."
