@@ -9,12 +9,9 @@ namespace tests
     public class ContainerTests
     {
         private const string ContextName = "ContainerTests";
-        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("GARNETEC_DB")
-            ?? "User=GARNETEC;Password=garnetec;Database=/var/lib/firebird/3.0/data/garnetec.fdb;DataSource=localhost;";
-
         public ContainerTests()
         {
-            ApplicationManager.Instance.CreateNewContext(ContextName, ConnectionString, DBProvider.Firebird2_1);
+            ApplicationManager.Instance.CreateNewContext(ContextName, StoreFixture.ConnectionString, DBProvider.Firebird2_1);
         }
 
         [Fact]

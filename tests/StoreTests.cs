@@ -17,9 +17,7 @@ namespace tests
 
         private static ILocalAdminService CreateService()
         {
-            var connectionString = Environment.GetEnvironmentVariable("GARNETEC_DB") ??
-                                   "User=GARNETEC;Password=garnetec;Database=/var/lib/firebird/3.0/data/garnetec.fdb;DataSource=localhost;";
-            ApplicationManager.Instance.CreateNewContext(ContextName, connectionString, DBProvider.Firebird2_1);
+            ApplicationManager.Instance.CreateNewContext(ContextName, StoreFixture.ConnectionString, DBProvider.Firebird2_1);
             return (ILocalAdminService)ApplicationManager.Instance.GetObject(ContextName, ApplicationManager.LocalAdminService);
         }
 
