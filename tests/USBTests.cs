@@ -57,5 +57,19 @@ namespace tests
             Assert.Equal("EPSON L355  2048", $"{known.Manufacturer} {known.Model} {known.SerialNumber} {known.Counters[0].TotalCount}");
             Assert.NotSame(known, found[1]);
         }
+
+        [Fact]
+        public void RefreshUSBAlerts_TakesAStatusOutsideTheReadyGroupAsAnAlertWhileItLasts()
+        {
+            var printer = new LocalPrinterVO { Type = PrinterType.USB, UsbDescription = "Brother HL-L2360D series" };
+            UsePrinters("Brother HL-L2360D series|USB002|Brother HL-L2360D series|E73456K1N123456|8841|0|40038|TONER LOW");
+            Assert.True(USBPrintersManager.RefreshUSBAlerts(printer));
+
+            UsePrinters("Brother HL-L2360D series|USB002|Brother HL-L2360D series|E73456K1N123456|8841|0|10001|READY");
+            Assert.True(USBPrintersManager.RefreshUSBAlerts(printer));
+
+            var alert = Assert.Single(printer.USBAlerts);
+            Assert.Equal("40038 TONER LOW False", $"{alert.Code} {alert.Description} {alert.Occurring}");
+        }
     }
 }
