@@ -11,8 +11,8 @@ namespace teste
     /// <summary>
     /// Reads a network printer over SNMP v1/v2c (UDP port 161) with the printer's community,
     /// version, timeout and retries. A null credential means community "public" on v2c. Values
-    /// come back as plain .NET objects (see <see cref="SnmpPacket.VarBinds"/>); a missing object or
-    /// an agent that does not answer gives null.
+    /// come back as plain .NET objects (int, uint, ulong, string; octet strings that are not text
+    /// as hex bytes); a missing object or an agent that does not answer gives null.
     /// </summary>
     public class SnmpHelper
     {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 
 namespace teste
@@ -34,11 +33,6 @@ namespace teste
                 Pdu.VarBinds.Add(new KeyValuePair<SnmpAsnOid, AsnType>(new SnmpAsnOid(oid), new SnmpAsnNull()));
         }
 
-        public SnmpAsnType PduType
-        {
-            get { return Pdu.Tag; }
-        }
-
         public int RequestId
         {
             get { return Pdu.RequestId; }
@@ -51,21 +45,6 @@ namespace teste
         public int ErrorStatus
         {
             get { return Pdu.ErrorStatus; }
-        }
-
-        public int ErrorIndex
-        {
-            get { return Pdu.ErrorIndex; }
-        }
-
-        /// <summary>
-        /// The variables: OID in dotted form with a leading dot, and the plain value (int, uint,
-        /// ulong, string; null for NULL and the v2c exceptions noSuchObject, noSuchInstance and
-        /// endOfMibView).
-        /// </summary>
-        public List<KeyValuePair<string, object>> VarBinds
-        {
-            get { return Pdu.VarBinds.Select(vb => new KeyValuePair<string, object>((string)vb.Key.Value, vb.Value.Value)).ToList(); }
         }
 
         public byte[] Encode()
