@@ -1,15 +1,17 @@
 #!/bin/bash
 # Starts GARNETEC under mono-service, Debug on, with its stand-ins: the portal (stubs/Portal on
 # port 18090, the endpoint of App.config; meter 1 answers "1;true;24") and the USB printers of
-# stubs/winspool/printers.txt (or of WINSPOOL_PRINTERS). Uploads land in $RUN/portal, the event
-# log in $RUN/eventlog; it runs from a copy of the build in $RUN/bin, whose GARNETEC.exe.config
-# the service updates. Stop: kill $(cat $RUN/garnetec.lock) $(cat $RUN/portal.pid)
+# stubs/winspool/printers.txt (or of WINSPOOL_PRINTERS), after the registry values the library
+# reads (.ci/registry.sh; its log files go to $GARNETEC_WORK/log/LinkService). Uploads land in
+# $RUN/portal, the event log in $RUN/eventlog; it runs from a copy of the build in $RUN/bin, whose
+# GARNETEC.exe.config the service updates. Stop: kill $(cat $RUN/garnetec.lock) $(cat $RUN/portal.pid)
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN=${GARNETEC_RUN:-/var/tmp/garnetec-run}
 BIN="$RUN/bin"
 mkdir -p "$RUN/portal" "$RUN/eventlog"
 rm -rf "$BIN" && cp -r "$ROOT/src/GARNETEC/bin/Debug/net48" "$BIN"
+bash "$ROOT/.ci/registry.sh"
 [ -f "$RUN/bilhetadores.txt" ] || echo "1;true;24" > "$RUN/bilhetadores.txt"
 
 mono "$ROOT/stubs/Portal/bin/Debug/net48/Portal.exe" 18090 "$RUN/portal" "$RUN/bilhetadores.txt" > "$RUN/portal.log" 2>&1 &

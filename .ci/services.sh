@@ -1,7 +1,7 @@
 #!/bin/bash
 # Starts what the tests and the NetClient run use: the Firebird store (recreated empty), the
 # stand-in network printers (snmpd on 127.0.0.2 to 127.0.0.4) and the installation's registry
-# values (HKLM\SOFTWARE\ZalvoLin, kept by Mono under /etc/mono/registry).
+# values (.ci/registry.sh).
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 WORK=${GARNETEC_WORK:-/var/tmp/garnetec}
@@ -16,9 +16,5 @@ for printer in hp:2 lexmark:3 unknown:4; do
 done
 sleep 1.5
 
-mkdir -p "$WORK"
-csharp -e "var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\ZalvoLin\";
-Microsoft.Win32.Registry.SetValue(key, \"WorkFolderClient\", \"$WORK\");
-Microsoft.Win32.Registry.SetValue(key, \"InstallationPointClient\", \"PI-0001\");
-Microsoft.Win32.Registry.SetValue(key, \"NetClientServiceVersion\", \"1.0.0\");"
+bash "$ROOT/.ci/registry.sh"
 echo "Serviços prontos: Firebird, impressoras em 127.0.0.2-4, pasta de trabalho $WORK."
