@@ -11,11 +11,6 @@ namespace teste
     {
         protected SnmpAsnType _tag;
 
-        public SnmpAsnType Tag
-        {
-            get { return _tag; }
-        }
-
         /// <summary>
         /// The value as a plain .NET object (int, uint, ulong, string), or null for types that
         /// carry no value.
@@ -38,11 +33,6 @@ namespace teste
             EncodeContent(content);
             EncodeHeader(buffer, _tag, content.Length);
             buffer.Append(content.Value);
-        }
-
-        public override string ToString()
-        {
-            return Convert.ToString(Value);
         }
 
         /// <summary>

@@ -5,7 +5,5 @@ namespace teste
     [XmlType(Namespace = "http://ws.dorvera.com/")]
     public class ComponentVO
     {
-        public long ComponentId { get; set; }
-        public string Name { get; set; }
     }
 }

@@ -6,7 +6,6 @@ namespace teste
     public enum SnmpVersion
     {
         Ver1 = 0,
-        Ver2 = 1,
-        Ver3 = 3
+        Ver2 = 1
     }
 }

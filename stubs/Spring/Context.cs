@@ -2,7 +2,6 @@
 // object definitions. Only what the project calls.
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
@@ -93,19 +92,18 @@ namespace Spring.Context.Support
             if (constructor == null)
                 throw new MissingMethodException(String.Format("{0} has no constructor for these {1} argument(s)", type.FullName, values.Length));
 
-            var parameters = constructor.GetParameters();
-            var instance = constructor.Invoke(values.Select((value, i) => Convert(value, parameters[i].ParameterType)).ToArray());
+            var instance = constructor.Invoke(values);
 
             foreach (var property in definition.Properties)
             {
                 var info = type.GetProperty(property.Key) ?? throw new MissingMemberException(type.FullName, property.Key);
-                info.SetValue(instance, Convert(Resolve(property.Value), info.PropertyType));
+                info.SetValue(instance, Resolve(property.Value));
             }
             return instance;
         }
 
         /// <summary>
-        /// A reference gives the named object; a literal stays a string until converted.
+        /// A reference gives the named object; a literal is a string.
         /// </summary>
         private object Resolve(ObjectValue value)
         {
@@ -115,16 +113,7 @@ namespace Spring.Context.Support
         private static bool Fits(ParameterInfo[] parameters, object[] values)
         {
             return parameters.Length == values.Length && parameters.Select((p, i) =>
-                values[i] == null ? !p.ParameterType.IsValueType
-                : p.ParameterType.IsInstanceOfType(values[i])
-                  || values[i] is string && TypeDescriptor.GetConverter(p.ParameterType).CanConvertFrom(typeof(string))).All(fits => fits);
-        }
-
-        private static object Convert(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value))
-                return value;
-            return TypeDescriptor.GetConverter(type).ConvertFromInvariantString((string)value);
+                values[i] == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(values[i])).All(fits => fits);
         }
     }
 }

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Data.SqlClient;
 using System.Xml;
 using FirebirdSql.Data.FirebirdClient;
 using Spring.Data.Common;
@@ -24,14 +23,13 @@ namespace Spring.Data.Common
     }
 
     /// <summary>
-    /// The ADO.NET client of a provider name: "Firebird-2.1" or "SqlServer-2.0".
+    /// The ADO.NET client of a provider name: "Firebird-2.1".
     /// </summary>
     public class DbProvider : IDbProvider
     {
         private static readonly Dictionary<string, DbProviderFactory> _factories = new Dictionary<string, DbProviderFactory>
         {
-            { "Firebird-2.1", FirebirdClientFactory.Instance },
-            { "SqlServer-2.0", SqlClientFactory.Instance }
+            { "Firebird-2.1", FirebirdClientFactory.Instance }
         };
 
         private readonly DbProviderFactory _factory;

@@ -9,7 +9,7 @@ namespace Spring.Objects.Factory.Xml
 {
     /// <summary>
     /// A constructor argument or property value: a reference to another object, or a literal
-    /// converted to the target type.
+    /// string.
     /// </summary>
     public class ObjectValue
     {
@@ -43,8 +43,7 @@ namespace Spring.Objects.Factory.Xml
     }
 
     /// <summary>
-    /// The default namespace: &lt;object id type singleton&gt; with &lt;constructor-arg&gt; (by order)
-    /// and &lt;property name&gt; children, each with ref or value.
+    /// The default namespace: &lt;object id type singleton&gt; with &lt;property name ref&gt; children.
     /// </summary>
     public class ObjectsNamespaceParser : NamespaceParser
     {
@@ -64,15 +63,8 @@ namespace Spring.Objects.Factory.Xml
 
             foreach (var child in element.ChildNodes.OfType<XmlElement>())
             {
-                var value = new ObjectValue
-                {
-                    Ref = child.HasAttribute("ref") ? child.GetAttribute("ref") : null,
-                    Value = child.HasAttribute("value") ? child.GetAttribute("value") : null
-                };
-                if (child.LocalName == "constructor-arg")
-                    definition.ConstructorArgs.Add(value);
-                else if (child.LocalName == "property")
-                    definition.Properties[child.GetAttribute("name")] = value;
+                if (child.LocalName == "property")
+                    definition.Properties[child.GetAttribute("name")] = new ObjectValue { Ref = child.GetAttribute("ref") };
                 else
                     base.ParseElement(child);
             }

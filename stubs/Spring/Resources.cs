@@ -17,16 +17,15 @@ namespace Spring.Core.IO
     }
 
     /// <summary>
-    /// A file path, relative to the current folder or absolute, with or without a "file://" prefix.
+    /// A file path, relative to the current folder or absolute.
     /// </summary>
     public class FileSystemResource : IResource
     {
-        private const string FilePrefix = "file://";
         private readonly string _path;
 
         public FileSystemResource(string location)
         {
-            _path = Path.GetFullPath(location.StartsWith(FilePrefix) ? location.Substring(FilePrefix.Length) : location);
+            _path = Path.GetFullPath(location);
         }
 
         public Stream GetStream()
@@ -41,10 +40,7 @@ namespace Spring.Core.IO
     /// </summary>
     public static class ResourceHandlerRegistry
     {
-        private static readonly Dictionary<string, Type> _handlers = new Dictionary<string, Type>
-        {
-            { "file", typeof(FileSystemResource) }
-        };
+        private static readonly Dictionary<string, Type> _handlers = new Dictionary<string, Type>();
 
         /// <summary>
         /// The handler type must implement IResource and have a constructor taking the whole location.
