@@ -1,11 +1,9 @@
 namespace teste
 {
     /// <summary>
-    /// A page of the printer's web interface that the mapping reads.
+    /// A page of the printer's web interface (LocalPrinterVO.HTMLs).
     /// </summary>
     public class HTMLMappingVO
     {
-        public string URL;
-        public HTMLType Type;
     }
 }

@@ -19,11 +19,6 @@ namespace teste
             return value.ToString("X2");
         }
 
-        public static string DecimalToHex(this int value)
-        {
-            return value.ToString("X2");
-        }
-
         /// <summary>
         /// "1A2B" gives 6699.
         /// </summary>
@@ -37,7 +32,7 @@ namespace teste
         /// </summary>
         public static string StringToHex(this string text)
         {
-            return string.Join(" ", text.Select(c => DecimalToHex((int)c)));
+            return string.Join(" ", text.Select(c => ((int)c).ToString("X2")));
         }
 
         /// <summary>

@@ -1,11 +1,9 @@
 namespace teste
 {
     /// <summary>
-    /// A JSON document of the printer's web interface that the mapping reads.
+    /// A JSON document of the printer's web interface (LocalPrinterVO.JSONs).
     /// </summary>
     public class JSONMappingVO
     {
-        public string URL;
-        public JSONMappingType Type;
     }
 }

@@ -7,7 +7,7 @@ namespace teste
 {
     /// <summary>
     /// The approved manufacturers and models, read once from Mapping.xml beside this assembly. A
-    /// model gives the OIDs of its counters and the pages its data is read from.
+    /// model gives the OIDs of its counters.
     /// </summary>
     public sealed class MappingManager
     {
@@ -41,8 +41,8 @@ namespace teste
         }
 
         /// <summary>
-        /// When the model is approved, the printer takes its ModelID, counter OIDs, HTMLs, JSONs
-        /// and XMLs from the mapping.
+        /// When the model is approved, the printer takes its ModelID and counter OIDs from the
+        /// mapping.
         /// </summary>
         public bool PrinterModelIsApproved(LocalPrinterVO printer)
         {
@@ -54,20 +54,8 @@ namespace teste
             printer.CounterOIDs = model.Elements("oid").Select(oid => new OIDVO
             {
                 OID = (string)oid.Attribute("oid"),
-                Type = OIDType.Counter,
                 CounterType = ((string)oid.Attribute("counter")).ToEnum<CounterType>()
             }).ToList();
-            printer.HTMLs = model.Elements("html").Select(html => new HTMLMappingVO
-            {
-                URL = (string)html.Attribute("url"),
-                Type = ((string)html.Attribute("type")).ToEnum<HTMLType>()
-            }).ToList();
-            printer.JSONs = model.Elements("json").Select(json => new JSONMappingVO
-            {
-                URL = (string)json.Attribute("url"),
-                Type = ((string)json.Attribute("type")).ToEnum<JSONMappingType>()
-            }).ToList();
-            printer.XMLs = model.Elements("xml").Select(xml => new XMLMappingVO { URL = (string)xml.Attribute("url") }).ToList();
             return true;
         }
 

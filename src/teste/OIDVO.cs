@@ -6,7 +6,6 @@ namespace teste
     public class OIDVO
     {
         public string OID;
-        public OIDType Type;
         public CounterType CounterType;
     }
 }

@@ -1,10 +1,9 @@
 namespace teste
 {
     /// <summary>
-    /// An XML document of the printer's web interface that the mapping reads.
+    /// An XML document of the printer's web interface (LocalPrinterVO.XMLs).
     /// </summary>
     public class XMLMappingVO
     {
-        public string URL;
     }
 }

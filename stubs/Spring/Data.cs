@@ -13,9 +13,8 @@ namespace Spring.Data.Common
 {
     public interface IDbProvider
     {
-        string ConnectionString { get; set; }
         /// <summary>
-        /// A new, unopened connection with ConnectionString set.
+        /// A new, unopened connection with the provider's connection string set.
         /// </summary>
         IDbConnection CreateConnection();
         IDbCommand CreateCommand();
@@ -33,20 +32,19 @@ namespace Spring.Data.Common
         };
 
         private readonly DbProviderFactory _factory;
+        private readonly string _connectionString;
 
         public DbProvider(string providerName, string connectionString)
         {
             if (!_factories.TryGetValue(providerName, out _factory))
                 throw new NotSupportedException("Database provider not supported: " + providerName);
-            ConnectionString = connectionString;
+            _connectionString = connectionString;
         }
-
-        public string ConnectionString { get; set; }
 
         public IDbConnection CreateConnection()
         {
             var connection = _factory.CreateConnection();
-            connection.ConnectionString = ConnectionString;
+            connection.ConnectionString = _connectionString;
             return connection;
         }
 

@@ -173,8 +173,7 @@ int EndDocPrinter(handle_t *h)
 
 int ClosePrinter(handle_t *h)
 {
-    if (h->job && jobs[h->job % MAX_JOBS] == h)
-        jobs[h->job % MAX_JOBS] = NULL;
+    EndDocPrinter(h);
     free(h);
     return 1;
 }
