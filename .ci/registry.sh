@@ -9,3 +9,4 @@ csharp -e "var key = @\"HKEY_LOCAL_MACHINE\\SOFTWARE\\ZalvoLin\";
 Microsoft.Win32.Registry.SetValue(key, \"WorkFolderClient\", \"$WORK\");
 Microsoft.Win32.Registry.SetValue(key, \"InstallationPointClient\", \"PI-0001\");
 Microsoft.Win32.Registry.SetValue(key, \"NetClientServiceVersion\", \"1.0.0\");"
+echo "Registro: pasta de trabalho $WORK."

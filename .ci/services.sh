@@ -4,7 +4,6 @@
 # values (.ci/registry.sh).
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
-WORK=${GARNETEC_WORK:-/var/tmp/garnetec}
 
 bash "$ROOT/.ci/firebird.sh"
 
@@ -17,4 +16,4 @@ done
 sleep 1.5
 
 bash "$ROOT/.ci/registry.sh"
-echo "Serviços prontos: Firebird, impressoras em 127.0.0.2-4, pasta de trabalho $WORK."
+echo "Serviços prontos: Firebird e impressoras em 127.0.0.2-4."
