@@ -29,6 +29,18 @@ namespace tests
         }
 
         [Fact]
+        public void ConnectionStringWithXmlCharactersReachesTheProviderAsGiven()
+        {
+            const string connectionString = "User=GARNETEC;Password=a&b<c>\"d;Database=/var/lib/firebird/3.0/data/garnetec.fdb;DataSource=localhost;";
+            ApplicationManager.Instance.CreateNewContext("ContainerTestsXml", connectionString, DBProvider.Firebird2_1);
+
+            var provider = (IDbProvider)ApplicationManager.Instance.GetObject("ContainerTestsXml", "DbProvider");
+
+            using (var connection = provider.CreateConnection())
+                Assert.Equal(connectionString, connection.ConnectionString);
+        }
+
+        [Fact]
         public void MissingKeyOrContextGivesNullOrTheDefault()
         {
             var fallback = new object();

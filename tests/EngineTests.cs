@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -25,8 +26,11 @@ namespace tests
             type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         }
 
-        [Fact]
-        public void SearchByIPRange_SavesTheStandInPrinters_AndWritesTheirCountersInAPrintLogFile()
+        /// <summary>
+        /// Searches 127.0.0.2 to 127.0.0.5 after the first search, on an empty store, and returns
+        /// the folder the print log file goes to.
+        /// </summary>
+        private static string SearchTheStandInPrinters()
         {
             _service.ExecuteSQLCommand("DELETE FROM PRINTER");
             var credential = _service.SaveSnmpCredential(new SnmpCredentialVO { Description = "Rede", Community = "public" });
@@ -41,25 +45,51 @@ namespace tests
 
             var running = typeof(NetClientServiceManager).GetField("_isRunning", BindingFlags.NonPublic | BindingFlags.Static);
             Run(typeof(NetClientGeneralProcessor), "LoadSettings");
+            typeof(NetClientGeneralProcessor).GetField("_lastSearchPrinters", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, DateTime.MinValue);
             running.SetValue(null, true);
             try
             {
                 Run(typeof(NetClientGeneralProcessor), "FindNetworkPrinters");
-                Run(typeof(NetClientGeneralProcessor), "CreatePrintLogFile");
             }
             finally
             {
                 running.SetValue(null, false);
             }
+            return linkService;
+        }
+
+        private static JObject PrintLogFile(string linkService)
+        {
+            Run(typeof(NetClientGeneralProcessor), "CreatePrintLogFile");
+            return JObject.Parse(File.ReadAllText(Directory.GetFiles(linkService).Single()));
+        }
+
+        [Fact]
+        public void SearchByIPRange_SavesTheStandInPrinters_AndWritesTheirCountersInAPrintLogFile()
+        {
+            var printLog = PrintLogFile(SearchTheStandInPrinters());
 
             var saved = _service.FindAllPrinters();
             Assert.Equal(new[] { "4514646000XYZ", "CNB9K12345" }, saved.Select(p => p.SerialNumber).OrderBy(s => s));
             Assert.All(saved, p => Assert.True(p.Monitored));
 
-            var printLog = JObject.Parse(File.ReadAllText(Directory.GetFiles(linkService).Single()));
             var counters = printLog["2"].ToDictionary(p => (string)p["4"], p => (long)p["9"][0]["1"]);
             Assert.Equal(48213, counters["CNB9K12345"]);
             Assert.Equal(127044, counters["4514646000XYZ"]);
+        }
+
+        [Fact]
+        public void PrintLogFile_LeavesOutAndKeepsTheCountersOfAPrinterStillReadingThem()
+        {
+            var linkService = SearchTheStandInPrinters();
+            var monitored = (List<LocalPrinterVO>)typeof(NetClientGeneralProcessor).GetField("_printersToMonitor", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var reading = monitored.Single(p => p.SerialNumber == "4514646000XYZ");
+            reading.IsProcessingCounters = true;
+
+            var printLog = PrintLogFile(linkService);
+
+            Assert.Equal("CNB9K12345", (string)printLog["2"].Single()["4"]);
+            Assert.Equal(127044, reading.Counters.Single().TotalCount);
         }
     }
 }

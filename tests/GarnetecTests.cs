@@ -10,8 +10,8 @@ namespace tests
     /// <summary>
     /// The GARNETEC service and its installer against the portal stand-in (stubs/Portal, started
     /// here on port 18091) and the winspool stand-in (printers from WINSPOOL_PRINTERS). The code
-    /// under test runs in a new AppDomain whose ConfigurationFile is this test's copy of
-    /// GARNETEC.exe.config: there ConfigurationManager.AppSettings and
+    /// under test runs in a new AppDomain on this test's copy of the build, whose ConfigurationFile
+    /// is the copy's GARNETEC.exe.config: there ConfigurationManager.AppSettings and
     /// OpenExeConfiguration(ConfigurationUserLevel.None) both use that file, and every domain
     /// reads it afresh (Mono keeps a domain's appSettings once read).
     /// </summary>
@@ -30,6 +30,8 @@ namespace tests
         public GarnetecTests()
         {
             Directory.CreateDirectory(_dir);
+            foreach (string arquivo in Directory.GetFiles(_binDir))
+                File.Copy(arquivo, Path.Combine(_dir, Path.GetFileName(arquivo)));
             _recebidos = Path.Combine(_dir, "portal");
             File.WriteAllText(Path.Combine(_dir, "bilhetadores.txt"), "7;false;6\n");
             _portal = new Portal.PortalServer(Porta, _recebidos, Path.Combine(_dir, "bilhetadores.txt"));
@@ -110,16 +112,23 @@ namespace tests
             Assert.Equal(intervalo, Setting("IntervaloEnvio"));
         }
 
+        /// <summary>
+        /// Runs as under the install host: the domain's config file is the host's, and the values
+        /// must still reach GARNETEC.exe.config.
+        /// </summary>
         [Fact]
         public void AfterInstall_SavesAddressAndIdUnderTheNamesTheServiceReads()
         {
+            string host = Path.Combine(_dir, "InstallUtil.exe.config");
+            File.WriteAllText(host, "<configuration />");
+
             Executar(() =>
             {
                 GARNETEC.ProjectInstaller instalador = new GARNETEC.ProjectInstaller();
                 typeof(GARNETEC.ProjectInstaller).GetProperty("urlPortal", Privado).SetValue(instalador, "http://portal.local:8080");
                 typeof(GARNETEC.ProjectInstaller).GetProperty("idBilhetador", Privado).SetValue(instalador, 42);
                 typeof(GARNETEC.ProjectInstaller).GetMethod("serviceInstaller1_AfterInstall", Privado).Invoke(instalador, new object[] { null, null });
-            });
+            }, configuracao: host);
 
             Assert.Equal("http://portal.local:8080", Setting("Endereco"));
             Assert.Equal("42", Setting("idBilhetador"));
@@ -135,11 +144,12 @@ namespace tests
         }
 
         /// <summary>
-        /// Runs acao in a new AppDomain on this test's config, as the service's process would.
+        /// Runs acao in a new AppDomain on this test's copy and config (or configuracao), as the
+        /// service's process would.
         /// </summary>
-        private object Executar(CrossAppDomainDelegate acao, string chave = null)
+        private object Executar(CrossAppDomainDelegate acao, string chave = null, string configuracao = null)
         {
-            AppDomain dominio = AppDomain.CreateDomain("GARNETEC", null, new AppDomainSetup { ApplicationBase = _binDir, ConfigurationFile = _config });
+            AppDomain dominio = AppDomain.CreateDomain("GARNETEC", null, new AppDomainSetup { ApplicationBase = _dir, ConfigurationFile = configuracao ?? _config });
             try
             {
                 dominio.SetData("chave", chave);

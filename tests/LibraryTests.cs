@@ -51,6 +51,12 @@ namespace tests
         }
 
         [Fact]
+        public void OnlyNumerics_JoinsEveryDigit()
+        {
+            Assert.Equal("12345678909", "123.456.789-09".OnlyNumerics());
+        }
+
+        [Fact]
         public void GetDetailedMessage_TellsTheInnerException()
         {
             var exception = new InvalidOperationException("externa", new IOException("interna"));

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using teste;
 using Xunit;
@@ -30,6 +31,24 @@ namespace tests
             Assert.Equal("CNB9K12345", printer.SerialNumber);
             Assert.Equal("00-1B-A9-12-34-56", printer.MacAddress);
             Assert.Equal(".1.3.6.1.2.1.43.10.2.1.4.1.1", printer.CounterOIDs.Single().OID);
+        }
+
+        [Fact]
+        public void TestConnection_StoresThatAnOfflinePrinterIsOnlineAgain()
+        {
+            var printer = Printer("127.0.0.2");
+            printer.Manufacturer = "HP";
+            printer.Model = "LaserJet P2055dn";
+            printer.SerialNumber = "CNB9K12345";
+            printer.MacAddress = "00-1B-A9-12-34-56";
+            printer.Online = false;
+            printer.LastCommunication = DateTime.Now.AddHours(-1);
+            _service.SavePrinter(printer);
+
+            PrinterHelper.TestConnection(printer, Printer("127.0.0.2"));
+
+            Assert.True(_service.FindPrinterByID(printer.PrinterID).Online);
+            _service.RemovePrinter(printer);
         }
 
         [Fact]

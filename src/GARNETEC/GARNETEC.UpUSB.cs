@@ -24,6 +24,11 @@ namespace GARNETEC
 
         DateTime UltimoEnvio = new DateTime();
 
+        /// <summary>
+        /// Held by the running tick, so a tick that fires before the previous one ends is skipped.
+        /// </summary>
+        readonly object tickEmAndamento = new object();
+
         public GARNETEC()
         {
             InitializeComponent();
@@ -49,10 +54,13 @@ namespace GARNETEC
 
         /// <summary>
         /// Runs on every tick. It uploads only when sending is allowed and the interval has passed,
-        /// then may refresh the remote schedule.
+        /// then may refresh the remote schedule. It returns at once while another tick still runs.
         /// </summary>
         private void timer1_Elapsed(object sender, ElapsedEventArgs e)
         {
+            if (!System.Threading.Monitor.TryEnter(tickEmAndamento))
+                return;
+
             try
             {
 
@@ -195,11 +203,15 @@ namespace GARNETEC
                 if (Debug)
                     EventLog.WriteEntry("Não foi possivel encontrar impressora USB! \n" + ex.Message);
             }
+            finally
+            {
+                System.Threading.Monitor.Exit(tickEmAndamento);
+            }
         }
 
         /// <summary>
         /// Builds the report and uploads it. Returns true only when WriteBinarFile returns without
-        /// throwing.
+        /// throwing. The client is closed after the upload, or aborted when it fails.
         /// </summary>
         private bool GerarXMLColetado(string serial, string modelo, long contador)
         {
@@ -231,10 +243,11 @@ namespace GARNETEC
                     // Encoding.Default is the system ANSI code page, and the XML carries no
                     // declaration naming it.
                     System.IO.MemoryStream ms = new System.IO.MemoryStream(Encoding.Default.GetBytes(arquivo.ToString()));
+                    global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient client = null;
 
                     try
                     {
-                        global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient client = new global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient();
+                        client = new global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient();
 
                         string endereco = ConfigurationManager.AppSettings["Endereco"];
 
@@ -251,10 +264,13 @@ namespace GARNETEC
                         // The file name is the machine name, "_USB_" and a timestamp to the
                         // second.
                         client.WriteBinarFile(ms.ToArray(), Environment.MachineName + "_USB_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xml");
+                        client.Close();
                         return true;
                     }
                     catch (Exception ex)
                     {
+                        if (client != null)
+                            client.Abort();
                         System.Diagnostics.EventLog.WriteEntry("UpUSB", "Erro ao enviar contador! " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
                         return false;
                     }
@@ -287,11 +303,14 @@ namespace GARNETEC
         }
 
         /// <summary>
-        /// Copies EnviaDados and IntervaloEnvio from the web service into the settings. On any
-        /// failure the previous values stay and the error is logged.
+        /// Copies EnviaDados and IntervaloEnvio from the web service into the settings. When the
+        /// call fails the previous values stay; any failure is logged. The client is closed after
+        /// the call, or aborted when it fails.
         /// </summary>
         private void AtualizaBilhetador()
         {
+            global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient client = null;
+
             try
             {
                 // A missing key gives 0.
@@ -299,9 +318,10 @@ namespace GARNETEC
 
                 // Uses the configured endpoint, not the Endereco override applied in
                 // GerarXMLColetado.
-                global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient client = new global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient();
+                client = new global::GARNETEC.LORNEVIKConector.LORNEVIKConectorSoapClient();
 
                 global::GARNETEC.LORNEVIKConector.BILHETADOR_WEB bilhetador = client.ObterBilhetador(BilhetadorId);
+                client.Close();
 
                 UpdateAppSettings("EnviaDados", bilhetador._envia_dados.ToString());
 
@@ -309,13 +329,15 @@ namespace GARNETEC
                 {
                     UpdateAppSettings("IntervaloEnvio", bilhetador._tempoEnvio.ToString());
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    EventLog.WriteEntry("Não foi possivel gravar o intervalo de envio: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
                 }
             }
             catch (Exception ex)
             {
+                if (client != null)
+                    client.Abort();
                 EventLog.WriteEntry("Não foi possivel atualizar bilhetador: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
             }
         }

@@ -45,8 +45,8 @@ namespace GARNETEC
             try
             {
                 // The name must equal serviceInstaller1.ServiceName.
-                ServiceController controller = new ServiceController("GARNETEC");
-                controller.Start();
+                using (ServiceController controller = new ServiceController("GARNETEC"))
+                    controller.Start();
             }
             catch
             {
@@ -54,12 +54,13 @@ namespace GARNETEC
         }
 
         /// <summary>
-        /// Removes and then re-adds the key so it exists exactly once. RefreshSection makes the
-        /// next AppSettings read see the saved value.
+        /// Removes and then re-adds the key so it exists exactly once, in the service's own
+        /// GARNETEC.exe.config, not the install host's. RefreshSection makes the next AppSettings
+        /// read see the saved value.
         /// </summary>
         public static void UpdateAppSettings(string chave, string valor)
         {
-            System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(typeof(ProjectInstaller).Assembly.Location);
             config.AppSettings.Settings.Remove(chave);
             config.AppSettings.Settings.Add(chave, valor);
 
@@ -69,7 +70,7 @@ namespace GARNETEC
 
         /// <summary>
         /// Shows the dialog modally before the service is registered. Its values are read only
-        /// after it closes.
+        /// after it closes; a cancelled dialog stops the install.
         /// </summary>
         private void serviceInstaller1_BeforeInstall(object sender, InstallEventArgs e)
         {
@@ -83,6 +84,8 @@ namespace GARNETEC
             cancelar = instalador.rollback;
             idBilhetador = instalador.idBilhetador;
 
+            if (cancelar)
+                throw new InstallException("Instalação cancelada pelo usuário.");
         }
     }
 }

@@ -95,6 +95,7 @@ namespace UpUSB
             // character marshals to one ANSI byte.
             if (!WritePrinter(hPrinter, pjl, pjl.Length, out _))
             {
+                EndDocPrinter(hPrinter);
                 ClosePrinter(hPrinter);
                 return false;
             }
@@ -104,6 +105,7 @@ namespace UpUSB
             // device's answer to it.
             if (!OpenPrinter(string.Format("{0},Job {1}", printer, jobId).Normalize(), out hPrinterPjl, IntPtr.Zero))
             {
+                EndDocPrinter(hPrinter);
                 ClosePrinter(hPrinter);
                 return false;
             }

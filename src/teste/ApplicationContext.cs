@@ -53,9 +53,9 @@ namespace teste
                 GetField(contextData.DBProviderKind.ToString()).
                 GetCustomAttributes(typeof(DescriptionAttribute), false))[0].Description;
 
-            // The connection string goes into an XML attribute unescaped, so it must not contain
-            // quotes, ampersands or angle brackets.
-            string providerMaskString = String.Format(ProviderMask, provider, contextData.ConnectionString);
+            // The connection string goes into an XML attribute, so its quotes, ampersands and angle
+            // brackets are escaped.
+            string providerMaskString = String.Format(ProviderMask, provider, System.Security.SecurityElement.Escape(contextData.ConnectionString));
 
             // The "string" resource handler registered earlier is what lets this location be read
             // as inline XML. It is loaded after the caller's files.
@@ -79,14 +79,15 @@ namespace teste
         /// <returns></returns>
         public object GetObject(string key)
         {
-            // Any failure, whether a missing key or an error while building the object, returns
-            // null.
+            // A missing key returns null. An error while building a declared object propagates.
             try
             {
                 return _ctx.GetObject(key);
             }
             catch
             {
+                if (_ctx.ContainsObject(key))
+                    throw;
                 return null;
             }
         }

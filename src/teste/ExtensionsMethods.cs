@@ -76,9 +76,9 @@ namespace teste
         /// <returns></returns>
         public static string OnlyNumerics(this string source)
         {
-            // Returns only the first run of digits, not all digits joined: "12-34" gives "12". A
-            // source with no digit gives an empty string, and a null source throws.
-            return Regex.Match(source, @"\d+").Value;
+            // All digits joined: "12-34" gives "1234". A source with no digit gives an empty
+            // string, and a null source throws.
+            return Regex.Replace(source, @"\D", "");
         }
         /// <summary>
         /// Obtém somente os caracteres numéricos de uma string, e permitindo , ou . na string de retorno

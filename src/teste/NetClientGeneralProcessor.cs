@@ -341,13 +341,10 @@ namespace teste
                 if (pLogFile.Printers.Count > 0 && Helper.WritePrintLogFile(_log, pLogFile, _generalConfig.LinkServiceAddress))
                 {
                     _localAdminService.SetAllSuppliesSent(pLogFile.Printers);
-                    // Both whole lists are reset, not only pLogFile.Printers. A printer that was
-                    // still processing counters, and so was left out of the file, also has its
-                    // pending data cleared here.
-                    ResetCountersAndSupplies(_printersToMonitor);
-                    ResetCountersAndSupplies(_printersWithFail);
-                    ResetDataToSent(_printersToMonitor);
-                    ResetDataToSent(_printersWithFail);
+                    // Only the printers written to the file are reset. A printer that was still
+                    // processing counters, and so was left out of the file, keeps its pending data.
+                    ResetCountersAndSupplies(pLogFile.Printers);
+                    ResetDataToSent(pLogFile.Printers);
                 }
             }
             catch (Exception e)
@@ -526,13 +523,13 @@ namespace teste
             if (_generalConfig == null || !_generalConfig.PrintersFirstSearchCompleted)
                 return;
 
-            if (printer.IsHomologated.Value)
+            if (printer.IsHomologated.Value && printer.Monitored)
             {
                 _log.InfoFormat("Adicionando a nova impressora {0} na fila de processamento", printer.FullName);
                 AddNewPrinterToProcess(printer);
             }
             else
-                _log.InfoFormat("A nova impressora {0} não será adicionada na fila de processamento por não estar homologada", printer.FullName);
+                _log.InfoFormat("A nova impressora {0} não será adicionada na fila de processamento por não estar homologada ou monitorada", printer.FullName);
         }
 
     
@@ -736,8 +733,11 @@ namespace teste
                 // On error, the printers already moved to _printersToMonitor are still taken out
                 // of the failure list, so the same printer does not end up in both lists. The
                 // timestamp is also updated so a failure repeating every minute is not retried at
-                // once. This line runs outside the lock.
-                _printersWithFail.RemoveAll(printer => printersToRemove.Contains(printer));
+                // once. The list is changed under the same lock as everywhere else.
+                lock (_lockPrintersList)
+                {
+                    _printersWithFail.RemoveAll(printer => printersToRemove.Contains(printer));
+                }
                 _log.ErrorFormat("Erro verificando impressoras que estão com falha de comunicação. Detalhes: {0}", e.GetDetailedMessage());
                 _lastTreatFails = DateTime.Now;
             }

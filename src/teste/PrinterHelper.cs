@@ -142,11 +142,12 @@ namespace teste
                 // recovery save below writes this value.
                 newPrinter.SNMPTimeout = ((int)(DateTime.Now.Subtract(startSNMPTime).TotalMilliseconds)) + 3000;
 
-                // The offline-to-online recovery is saved right away, because the final save
-                // further down only runs when hasChanges is set.
+                // The offline-to-online recovery is saved right away, with the printer online,
+                // because the final save further down only runs when hasChanges is set.
                 if (!printerInDB.Online && printerInDB.LastCommunication > DateTime.MinValue)
                 {
                     printerInDB.LastCommunication = DateTime.Now;
+                    printerInDB.Online = true;
                     _LocalAdminServiceProperty.SavePrinter(printerInDB);
                     log.InfoFormat("A impressora {0} voltou a comunicar com o tempo de resposta de {1} segundos...",
                         printerInDB.FullName, TimeSpan.FromMilliseconds(printerInDB.SNMPTimeout).TotalSeconds);
@@ -451,17 +452,21 @@ namespace teste
                 si.Arguments = "-a " + ipAddress;
                 si.UseShellExecute = false;
                 si.CreateNoWindow = true;
-                System.Diagnostics.Process pa = System.Diagnostics.Process.Start(si);
-                // Output is read until a line matches the MAC pattern. If the stream ends first,
-                // ReadLine returns null and the catch returns "".
-                while (!RegexHelper.IsMatch(retorno, RegexType.MacAddress))
+                // Both processes are disposed on every path, the started one after it exits.
+                using (p)
+                using (System.Diagnostics.Process pa = System.Diagnostics.Process.Start(si))
                 {
-                    retorno = pa.StandardOutput.ReadLine();
+                    // Output is read until a line matches the MAC pattern. If the stream ends
+                    // first, ReadLine returns null, the loop stops and the catch returns "".
+                    while (retorno != null && !RegexHelper.IsMatch(retorno, RegexType.MacAddress))
+                    {
+                        retorno = pa.StandardOutput.ReadLine();
+                    }
+                    pa.WaitForExit();
+                    string texto = retorno.Trim();
+                    // The MAC is taken as the text after '=' on the matching line.
+                    return texto.Substring(texto.IndexOf("=") + 1, texto.Length - (texto.IndexOf("=") + 1)).Trim();
                 }
-                pa.WaitForExit();
-                string texto = retorno.Trim();
-                // The MAC is taken as the text after '=' on the matching line.
-                return texto.Substring(texto.IndexOf("=") + 1, texto.Length - (texto.IndexOf("=") + 1)).Trim();
             }
             catch
             {
