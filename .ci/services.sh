@@ -1,7 +1,7 @@
 #!/bin/bash
 # Starts what the tests and the NetClient run use: the Firebird store (recreated empty), the
-# stand-in network printers (snmpd on 127.0.0.2 to 127.0.0.4) and the installation's registry
-# values (.ci/registry.sh).
+# stand-in network printers (snmpd on 127.0.0.2 to 127.0.0.4), the installation's registry
+# values (.ci/registry.sh) and, for the installer dialog's test, an X display (Xvfb on :99).
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 
@@ -13,7 +13,8 @@ for printer in hp:2 lexmark:3 unknown:4; do
     [ -f $pidfile ] && kill "$(cat $pidfile)" 2> /dev/null && sleep 0.5
     snmpd -f -Lo -C -c "$ROOT/stubs/printers/$name.conf" -p $pidfile udp:127.0.0.${printer##*:}:161 > /tmp/snmpd-$name.log 2>&1 &
 done
+[ -e /tmp/.X11-unix/X99 ] || (Xvfb :99 -nolisten tcp > /tmp/xvfb.log 2>&1 &)
 sleep 1.5
 
 bash "$ROOT/.ci/registry.sh"
-echo "Serviços prontos: Firebird e impressoras em 127.0.0.2-4."
+echo "Serviços prontos: Firebird, impressoras em 127.0.0.2-4 e display :99."

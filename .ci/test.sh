@@ -9,7 +9,7 @@ bash .ci/services.sh
 
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 set +e
-(cd tests/bin/Debug/net48 && MONO_IOMAP=all mono "$RUNNER" tests.dll -noshadow) | tee /tmp/garnetec-tests.log
+(cd tests/bin/Debug/net48 && DISPLAY=:99 MONO_IOMAP=all mono "$RUNNER" tests.dll -noshadow) | tee /tmp/garnetec-tests.log
 rc=${PIPESTATUS[0]}
 set -e
 

@@ -135,6 +135,33 @@ namespace tests
         }
 
         /// <summary>
+        /// The installer dialog closed with Cancelar stops the install before the service is
+        /// registered. The dialog needs an X display (DISPLAY; .ci/services.sh starts Xvfb).
+        /// </summary>
+        [Fact]
+        public void BeforeInstall_CancelledDialogStopsTheInstall()
+        {
+            object erro = Executar(() =>
+            {
+                System.Windows.Forms.Application.Idle += (s, e) =>
+                {
+                    foreach (GARNETEC.Instalador dialogo in System.Windows.Forms.Application.OpenForms.OfType<GARNETEC.Instalador>().ToList())
+                        dialogo.CancelButton.PerformClick();
+                };
+                try
+                {
+                    typeof(GARNETEC.ProjectInstaller).GetMethod("serviceInstaller1_BeforeInstall", Privado).Invoke(new GARNETEC.ProjectInstaller(), new object[] { null, null });
+                }
+                catch (TargetInvocationException ex)
+                {
+                    AppDomain.CurrentDomain.SetData("valor", ex.InnerException.GetType().FullName);
+                }
+            });
+
+            Assert.Equal(typeof(System.Configuration.Install.InstallException).FullName, erro);
+        }
+
+        /// <summary>
         /// Calls a private method of a new service, as its timer would.
         /// </summary>
         private static void Servico(string metodo, params object[] argumentos)
