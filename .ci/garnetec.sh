@@ -18,6 +18,8 @@ mono "$ROOT/stubs/Portal/bin/Debug/net48/Portal.exe" 18090 "$RUN/portal" "$RUN/b
 echo $! > "$RUN/portal.pid"
 
 sed -i 's/key="Debug" value="false"/key="Debug" value="true"/' "$BIN/GARNETEC.exe.config"
+# a lock left by a service that was killed without stopping keeps mono-service from starting
+[ -f "$RUN/garnetec.lock" ] && ! kill -0 "$(cat "$RUN/garnetec.lock")" 2> /dev/null && rm -f "$RUN/garnetec.lock"
 cd "$BIN"
 WINSPOOL_PRINTERS=${WINSPOOL_PRINTERS:-$ROOT/stubs/winspool/printers.txt} MONO_EVENTLOG_TYPE=local:$RUN/eventlog MONO_IOMAP=all \
     mono-service -l:"$RUN/garnetec.lock" -d:"$BIN" GARNETEC.exe

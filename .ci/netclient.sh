@@ -12,6 +12,8 @@ sed "s#/var/tmp/garnetec/LinkService#$GARNETEC_WORK/LinkService#" "$ROOT/.ci/net
 mkdir -p "$GARNETEC_WORK/LinkService"
 
 BIN="$ROOT/src/NetClient/bin/Debug/net48"
+# a lock left by a service that was killed without stopping keeps mono-service from starting
+[ -f "$GARNETEC_WORK/netclient.lock" ] && ! kill -0 "$(cat "$GARNETEC_WORK/netclient.lock")" 2> /dev/null && rm -f "$GARNETEC_WORK/netclient.lock"
 cd "$BIN"
 MONO_IOMAP=all mono-service -l:"$GARNETEC_WORK/netclient.lock" -d:"$BIN" NetClient.exe
 echo "NetClient iniciado: arquivos em $GARNETEC_WORK/LinkService, logs em $GARNETEC_WORK/log/NetClientService."

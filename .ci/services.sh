@@ -10,7 +10,7 @@ bash "$ROOT/.ci/firebird.sh"
 for printer in hp:2 lexmark:3 unknown:4; do
     name=${printer%%:*}
     pidfile=/tmp/snmpd-$name.pid
-    [ -f $pidfile ] && kill "$(cat $pidfile)" 2> /dev/null && sleep 0.5
+    [ -f $pidfile ] && pkill -x snmpd -F $pidfile 2> /dev/null && sleep 0.5
     snmpd -f -Lo -C -c "$ROOT/stubs/printers/$name.conf" -p $pidfile udp:127.0.0.${printer##*:}:161 > /tmp/snmpd-$name.log 2>&1 &
 done
 # a socket or lock left by an X server that no longer runs would keep a new one from starting
