@@ -19,6 +19,12 @@ source /etc/firebird/3.0/SYSDBA.password
 fbsvcmgr localhost:service_mgr -user "$ISC_USER" -password "$ISC_PASSWORD" action_display_user_adm | grep -q '^GARNETEC ' \
     || fbsvcmgr localhost:service_mgr -user "$ISC_USER" -password "$ISC_PASSWORD" action_add_user sec_username GARNETEC sec_password garnetec
 
+# A NetClient stopped with the README's kill removes its lock at once but holds the store until its
+# threads wake, up to a minute later; the store is dropped only after it has gone.
+for i in $(seq 90); do
+    pgrep -f 'mono-service.*NetClient.exe' > /dev/null && [ ! -e "${GARNETEC_WORK:-/var/tmp/garnetec}/netclient.lock" ] || break
+    sleep 1
+done
 if [ -e "$DB" ]; then
     echo 'DROP DATABASE;' | isql-fb -q -user "$ISC_USER" -password "$ISC_PASSWORD" "localhost:$DB"
 fi
