@@ -9,7 +9,7 @@ namespace UpUSB
     {
         public IntPtr handle;
         public string title;
-        public bool isminimzed;
+        public bool isminimized;
         public bool ismaximized;
 
         /// <summary>
@@ -19,7 +19,7 @@ namespace UpUSB
         {
             handle = IntPtr.Zero;
             title = "";
-            isminimzed = false;
+            isminimized = false;
             ismaximized = false;
         }
 
@@ -27,7 +27,7 @@ namespace UpUSB
         {
             this.handle = handle;
             this.title = title;
-            isminimzed = isminimized;
+            this.isminimized = isminimized;
             this.ismaximized = ismaximized;
         }
     }

@@ -6,7 +6,7 @@ namespace teste
         byte[] authenticate(byte[] userPassword, byte[] engineId, byte[] wholeMessage);
         byte[] authenticateMessage(byte[] data, int offset, int length);
         int DigestLength { get; }
-        bool authenticateIncomingMsg(byte[] authentiationSecret, byte[] engineId, byte[] authenticationParameters, MutableByte wholeMessage);
+        bool authenticateIncomingMsg(byte[] authenticationSecret, byte[] engineId, byte[] authenticationParameters, MutableByte wholeMessage);
         /// <summary>
         /// The key is derived with the engine ID, so a key localized for one SNMP engine cannot be
         /// reused for another engine.

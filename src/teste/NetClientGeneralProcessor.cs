@@ -28,7 +28,7 @@ namespace teste
         private static DateTime _lastTreatFails;
         public static int CommunicationStopToleranceBusinessHours = 24;
         public static int ToleranceMinutesForCommunication = 5;
-        public static int NormalTimeReponse = 15000;
+        public static int NormalTimeResponse = 15000;
         private static List<LocalPrinterVO> _printersToMonitor = new List<LocalPrinterVO>();
         private static List<LocalPrinterVO> _printersWithFail = new List<LocalPrinterVO>();
         #endregion
@@ -640,11 +640,11 @@ namespace teste
                             case PrinterCommunicationStatus.ModelIsEmpty:
                             case PrinterCommunicationStatus.SerialNumberIsEmpty:
                             case PrinterCommunicationStatus.ThereAnotherPrinterWithTheSameMacAddress:
-                                // A printer that answered within NormalTimeReponse (15000 by
+                                // A printer that answered within NormalTimeResponse (15000 by
                                 // default) goes back to the normal counters queue and the
                                 // monitored list. A slower printer is only placed in the slow
                                 // pools and stays in the failure list.
-                                if (printer.SNMPTimeout <= NormalTimeReponse)
+                                if (printer.SNMPTimeout <= NormalTimeResponse)
                                 {
                                     GetCountersProcessor.Enqueue(printer);
                                     _printersToMonitor.Add(printer);
@@ -691,7 +691,7 @@ namespace teste
                                         // por outro lado se a impressora estiver lenta desde o primeiro contato então não a coloca para
                                         // o primeiro ciclo de contadores e nem alertas, ou seja, direciona para os slow pool já 
                                         // na primeira consulta para não ficar indo e voltando em caso de falha de comunicação
-                                        if (printer.SNMPTimeout <= NormalTimeReponse)
+                                        if (printer.SNMPTimeout <= NormalTimeResponse)
                                         {
                                             GetCountersProcessor.Enqueue(printer);
                                         }
@@ -743,7 +743,7 @@ namespace teste
             }
         }
 
-        public static int GetBusinessHoursStoped(DateTime date)
+        public static int GetBusinessHoursStopped(DateTime date)
         {
             int businessHours = 0;
             while (date < DateTime.Now)
@@ -816,11 +816,11 @@ namespace teste
             }
         }
 
-        public static void AddNewPrinterToProcess(LocalPrinterVO printers)
+        public static void AddNewPrinterToProcess(LocalPrinterVO printer)
         {
             lock (_lockPrintersList)
             {
-                _printersToMonitor.Add(printers);
+                _printersToMonitor.Add(printer);
             }
         }
 

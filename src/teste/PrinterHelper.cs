@@ -110,7 +110,7 @@ namespace teste
                 {
                     // This also checks that the timeout is not already at the tolerance value, so
                     // the log line and the assignment happen once, not on every retry.
-                    if(NetClientGeneralProcessor.GetBusinessHoursStoped(printerInDB.LastCommunication) > NetClientGeneralProcessor.CommunicationStopToleranceBusinessHours
+                    if(NetClientGeneralProcessor.GetBusinessHoursStopped(printerInDB.LastCommunication) > NetClientGeneralProcessor.CommunicationStopToleranceBusinessHours
                         && printerInDB.SNMPTimeout != (int)TimeSpan.FromMinutes(NetClientGeneralProcessor.ToleranceMinutesForCommunication).TotalMilliseconds)
                     {
                         log.InfoFormat("A impressora {0} está sem comunicar com o client há mais de 3 dias úteis e receberá um timeout maior para comunicação...",
@@ -333,15 +333,15 @@ namespace teste
 
         public static void FillPrinter(LocalPrinterVO printer)
         {
-            var _printerService = ((AbstractPrinterService)((ApplicationManager.Instance.GetObjectWithArguments(GetObjectName(PrinterHelper.PrinterService, printer), printer))));
+            var printerService = (AbstractPrinterService)ApplicationManager.Instance.GetObjectWithArguments(GetObjectName(PrinterHelper.PrinterService, printer), printer);
 
-            var sn = _printerService.GetSerialNumber();
+            var sn = printerService.GetSerialNumber();
             if (!string.IsNullOrEmpty(sn))
                 printer.SerialNumber = sn;
 
             printer.MacAddress = GetMacAddress(printer);
 
-            _printerService.GetCountersAndSupplies(null);
+            printerService.GetCountersAndSupplies(null);
 
             printer.LastCommunicationStatus = PrinterCommunicationStatus.PrinterAvailable;
         }
@@ -408,18 +408,18 @@ namespace teste
             // The three interface entries are tried in order, and the first well-formed, non-zero
             // address wins. If none qualify, the address falls back to an nbtstat lookup on the
             // resolved name.
-            string macAddress = TranslateMACAdrressFromMIB(printerService.ReadOIDToByteArray(PrinterHelper.OID_MacAddress_1));
+            string macAddress = TranslateMACAddressFromMIB(printerService.ReadOIDToByteArray(PrinterHelper.OID_MacAddress_1));
             if (MacOk(macAddress)) return macAddress;
 
-            macAddress = TranslateMACAdrressFromMIB(printerService.ReadOIDToByteArray(PrinterHelper.OID_MacAddress_2));
+            macAddress = TranslateMACAddressFromMIB(printerService.ReadOIDToByteArray(PrinterHelper.OID_MacAddress_2));
             if (MacOk(macAddress)) return macAddress;
 
-            macAddress = TranslateMACAdrressFromMIB(printerService.ReadOIDToByteArray(PrinterHelper.OID_MacAddress_3));
+            macAddress = TranslateMACAddressFromMIB(printerService.ReadOIDToByteArray(PrinterHelper.OID_MacAddress_3));
             if (MacOk(macAddress)) return macAddress;
 
             return GetMacAddressByNbtstat(NetHelper.ResolveDNS(printer.IPAddress));
         }
-        private static string TranslateMACAdrressFromMIB(byte[] mibMacValue)
+        private static string TranslateMACAddressFromMIB(byte[] mibMacValue)
         {
             if (mibMacValue != null)
                 return String.Join("-", mibMacValue.Select(c => c.ToString("X2")));
@@ -904,13 +904,13 @@ namespace teste
                 NetClientGeneralProcessor.SaveNewPrinterFoundOnNetwork(printerInAddress, printerInAddress.SnmpCredential);
         }
 
-        public static bool CheckIfIsSameSerialNumber(string printerInDbSerialNumber, string printerInAdressSerialNumber)
+        public static bool CheckIfIsSameSerialNumber(string printerInDbSerialNumber, string printerInAddressSerialNumber)
         {
             // A stored serial with dots counts as the same device if it matches once the dots are
             // stripped. "AB.12.34" matches "AB1234". The check only goes one way, and a stored
             // serial without dots never matches here.
             if (printerInDbSerialNumber.Contains("."))
-                return printerInDbSerialNumber.Replace(".", "") == printerInAdressSerialNumber;
+                return printerInDbSerialNumber.Replace(".", "") == printerInAddressSerialNumber;
 
             return false;
         }
@@ -961,13 +961,11 @@ namespace teste
 
         public static void RefreshPrinterCounters(LocalPrinterVO printer, IGetInfoPrintService getInfoPrintService = null)
         {
-            var _printerService = getInfoPrintService;
+            if (getInfoPrintService == null)
+                getInfoPrintService = (IGetInfoPrintService)ApplicationManager.Instance.GetObjectWithArguments(
+                                    GetObjectName(PrinterService, printer), printer);
 
-            if (_printerService == null)
-                _printerService = ((IGetInfoPrintService)((ApplicationManager.Instance.GetObjectWithArguments(
-                                    GetObjectName(PrinterService, printer), printer))));
-
-            _printerService.GetCountersAndSupplies(null);
+            getInfoPrintService.GetCountersAndSupplies(null);
         }
 
         public static bool CanTheNewPrinterFoundOnNetworkBeMonitored(GeneralConfigVO generalConfig, bool isNewPrinterHomologated,
