@@ -656,9 +656,8 @@ namespace teste
 
         public static void Disable(this System.Threading.Timer timer)
         {
-            // A value of -1 is Timeout.Infinite, which stops the timer without disposing it, so
-            // Enable can start it again.
-            timer.Change(-1, -1);
+            // Timeout.Infinite stops the timer without disposing it, so Enable can start it again.
+            timer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         public static void Enable(this System.Threading.Timer timer, int interval)

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Linq;
 using log4net;
 using Spring.Context;
-using teste;
 
 #endregion
 
@@ -180,7 +179,7 @@ namespace teste
                 }
 
                 // Aguarda 1 minuto para realizar nova verificação de buscas
-                Thread.Sleep((60 * 1000));
+                Thread.Sleep(60 * 1000);
             }
         }
 
@@ -203,7 +202,7 @@ namespace teste
                 }
 
                 // Aguarda 1 minuto para realizar nova verificação
-                Thread.Sleep((60 * 1000));
+                Thread.Sleep(60 * 1000);
             }
         }
 

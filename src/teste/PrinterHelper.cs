@@ -136,11 +136,9 @@ namespace teste
                     return PrinterCommunicationStatus.SnmpAuthenticationFailure;
                 }
 
-                var newPrinter = printerInDB;
-                // newPrinter is the same object as printerInDB, so this sets the stored timeout to
-                // the measured response time plus 3 seconds. An 800 ms reply gives 3800 ms. The
-                // recovery save below writes this value.
-                newPrinter.SNMPTimeout = ((int)(DateTime.Now.Subtract(startSNMPTime).TotalMilliseconds)) + 3000;
+                // Sets the stored timeout to the measured response time plus 3 seconds. An 800 ms
+                // reply gives 3800 ms. The recovery save below writes this value.
+                printerInDB.SNMPTimeout = (int)DateTime.Now.Subtract(startSNMPTime).TotalMilliseconds + 3000;
 
                 // The offline-to-online recovery is saved right away, with the printer online,
                 // because the final save further down only runs when hasChanges is set.
@@ -445,15 +443,13 @@ namespace teste
                     return "";
 
                 System.Diagnostics.ProcessStartInfo si = new System.Diagnostics.ProcessStartInfo();
-                System.Diagnostics.Process p = new System.Diagnostics.Process();
                 si.FileName = "nbtstat";
                 si.RedirectStandardInput = false;
                 si.RedirectStandardOutput = true;
                 si.Arguments = "-a " + ipAddress;
                 si.UseShellExecute = false;
                 si.CreateNoWindow = true;
-                // Both processes are disposed on every path, the started one after it exits.
-                using (p)
+                // The started process is disposed on every path, after it exits.
                 using (System.Diagnostics.Process pa = System.Diagnostics.Process.Start(si))
                 {
                     // Output is read until a line matches the MAC pattern. If the stream ends

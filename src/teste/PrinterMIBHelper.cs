@@ -34,13 +34,13 @@ namespace teste
         };
 
         private static List<int> IrrelevantCodes = new List<int>()
-        { 807, // RICOH (807) Power On/Off (1) :Power: O
+        { (int)MIBAlertCode.InputMediaSupplyLow, // RICOH (807) Power On/Off (1) :Power: O
           (int)MIBAlertCode.PowerUP1, // RICOH (1) Power On/Off (1) :Power: O
           (int)MIBAlertCode.PowerUp // HP (2) Power on/off  :Power is on
         };
         private static List<int> PossibleChangeSupplyCodes = new List<int>()
-        { 1101, // RICOH (1101) Toner
-          1104  // RICOH (1104) Field Res OPC
+        { (int)MIBAlertCode.MarkerTonerEmpty, // RICOH (1101) Toner
+          (int)MIBAlertCode.MarkerTonerAlmostEmpty  // RICOH (1104) Field Res OPC
         };
 
         public static void GetAlerts(LocalPrinterVO printer)
@@ -74,7 +74,7 @@ namespace teste
                         // 1,3,6,1,2,1,43,18,... Element 7 is the table group ("18" for alerts) and
                         // element 10 is the column number.
                         string[] split = indexOID.Substring(1, indexOID.Length - 1).Split('.');
-                        part = split[PART_INDEX].ToString();
+                        part = split[PART_INDEX];
 
                         if (part == ALERT_PART)
                         {
@@ -862,7 +862,7 @@ namespace teste
                                 int levelPercentage = 0;
 
                                 if (occupiedPoints > 0)
-                                    levelPercentage = Convert.ToInt32(((double)occupiedPoints / (double)intMaxLife) * 100);
+                                    levelPercentage = Convert.ToInt32(((double)occupiedPoints / intMaxLife) * 100);
 
                                 result = new LocalSupplyVO()
                                 {
