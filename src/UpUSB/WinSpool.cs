@@ -113,7 +113,7 @@ namespace UpUSB
             // The reply is capped at the buffer capacity of 65536, and anything longer is cut off.
             var sb = new System.Text.StringBuilder(65536);
             // A read that succeeds with zero bytes still counts as a failure.
-            var ok = ReadPrinter(hPrinterPjl, sb, sb.Capacity, out var _bytesRead) && _bytesRead > 0;
+            var ok = ReadPrinter(hPrinterPjl, sb, sb.Capacity, out var bytesRead) && bytesRead > 0;
 
             // Ends the document first, then closes the job handle before the printer handle it
             // belongs to.

@@ -29,7 +29,7 @@ namespace teste
             return str + ":";
         }
 
-        public static string PutReluctance(this string str)
+        public static string PutEllipsis(this string str)
         {
             return str + "...";
         }

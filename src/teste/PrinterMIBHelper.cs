@@ -15,7 +15,7 @@ namespace teste
         private static string INPUT_PART = "8";
         private static string ALERT_PART = "18";
         private static int PART_INDEX = 7;
-        static char[] _validHexChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0', 'A', 'B', 'C', 'D', 'E', 'F' };
+        static char[] _validHexChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', 'A', 'B', 'C', 'D', 'E', 'F' };
         private static List<MIBAlertCode> NoPaperCodes = new List<MIBAlertCode>() { MIBAlertCode.SubunitEmpty, MIBAlertCode.InputMediaSupplyEmpty };
         private static List<int> IrrelevantLocations = new List<int>()
         { 10001, //ENTRADA SAIA LIXO
