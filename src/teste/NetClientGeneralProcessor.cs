@@ -225,7 +225,7 @@ namespace teste
                 lock (_lockPrintersList)
                 {
                     // Obtem somente impressoras que estão monitoradas no banco
-                    var printersInDB = new List<LocalPrinterVO>(_localAdminService.FindAllPrinters().FindAll(printer => printer.Monitored));
+                    var printersInDB = _localAdminService.FindAllPrinters().FindAll(printer => printer.Monitored);
 
                     printersInDB.ForEach(printerInDB =>
                         {

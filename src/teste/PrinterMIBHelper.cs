@@ -522,7 +522,7 @@ namespace teste
                                         {
                                             // Only a parsed value between 0 and 100 replaces the
                                             // -2 level. Otherwise the level stays -2.
-                                            supply.Level = Convert.ToInt32(tonerLevel);
+                                            supply.Level = tonerLevel.Value;
                                             supply.Unit = SupplyUnit.Percent;
                                         }
                                     }
